@@ -10,7 +10,7 @@ namespace LibRENRABEX
 		
 		private static string DefaultExtension = ".TBM";
 		/// <summary>
-		/// Every path in DTF is relative to this folder, which Init fills with the Logs, Data,
+		/// Every path in DTF is relative to this folder, which Init fills with the logs, data,
 		/// Cache and Temp subfolders.
 		/// </summary>
 		private static  string DP = Application.persistentDataPath + "/TBM SP/";
@@ -274,16 +274,14 @@ namespace LibRENRABEX
 				if(!Program.isAdmin){
 					Debug.Log("LibRENRABEX: "+getComment());
 				}
-				DTF.CreateDirectory("Logs");
-				DTF.CreateDirectory("Data");
+				DTF.CreateDirectory("logs");
+				DTF.CreateDirectory("data");
 				DTF.CreateDirectory("Cache");
 				DTF.CreateDirectory("Temp");
 
 				Program.Logs("RENRABEXLibVersion: "+Program.getLibVersion()+".");
 				Program.Logs("LibRENRABEX: Plataforma:"+Application.platform);
 				
-				// The lookup uses lower-case "data" while CreateDirectory made "Data"; both refer
-				// to the same folder only on file systems that ignore case.
 				if(!DTF.FileExist("data/keys.TBM")){
 					DTF.SaveSingle64("data/keys.TBM", "<RENRABEX />");
 				}
