@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -13,5 +14,18 @@ static class Setup {
 	[ModuleInitializer]
 	internal static void FreshDataPath() {
 		Application.persistentDataPath = Folder;
+	}
+
+	/// <summary>What the action writes to the console.</summary>
+	public static string Output(Action action) {
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try {
+			action();
+		} finally {
+			Console.SetOut(console);
+		}
+		return output.ToString();
 	}
 }
