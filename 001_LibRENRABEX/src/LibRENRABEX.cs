@@ -52,14 +52,15 @@ namespace LibRENRABEX
 		}
 
 		public static string LoadKey(string key){
-			return "0";
+			return DTF.LoadAttributeXml64("data/"+KeyName+DefaultExtension, key);
 		}
 
 		public static void SaveKey(string key, string value){
+			DTF.SaveAttributeXml64("data/"+KeyName+DefaultExtension, key, value);
 		}
 
 		public static void DeleteKey(string key){
-			
+			DTF.DeleteAttributeXml64("data/"+KeyName+DefaultExtension, key);
 		}
 
 		public static void DeleteAttributeXml(string Dir, string attribute){
