@@ -55,7 +55,7 @@ namespace UnityEngine {
 			}
 			foreach (GameObject g in scene.ToArray())
 				foreach (Component c in g.components.ToArray())
-					if (g.active && c is MonoBehaviour && !pending.Contains(c))
+					if (g.active && c is MonoBehaviour)
 						Call(c, "Update");
 			foreach (Coroutine c in coroutines.ToArray())
 				if (Time.time >= c.until) {
