@@ -43,10 +43,9 @@ namespace LibRENRABEX
 			StreamReader tbmf = new StreamReader(DP + Dir);	//Carga el archivo en lectura
 			string data = tbmf.ReadToEnd(); //Lee el archivo completo y lo guarda en una variable
 			tbmf.Close();//Cerrar archivo
-			string data1 = data; //Lo que se lee lo guarda en una nueva variable
 			// Only the first character of c is used, so "||" splits on a single '|' and leaves
 			// empty entries between pairs; an empty c throws.
-			string[] c1 = data1.Split(c[0]); //Lo guarda en un Array
+			string[] c1 = data.Split(c[0]); //Lo guarda en un Array
 			Program.Logs("DTF.Load: "+Dir+".");
 			return c1;
 		}
@@ -130,11 +129,11 @@ namespace LibRENRABEX
 
 		public static void CreateDirectory(string p){
 			if(!FolderExist(p)){
-				Directory.CreateDirectory(DP+(p));
+				Directory.CreateDirectory(DP+p);
 				// The marker file is how FolderExist detects the folder, so a folder made without
 				// it is created again and its marker rewritten.
 				DTF.SaveSingleNoLog(p+"/index.dir", p);
-				Program.Logs("DTF.CreateDirectory: "+(p)+".");
+				Program.Logs("DTF.CreateDirectory: "+p+".");
 			}
 		}
 		//Guardar
@@ -185,9 +184,8 @@ namespace LibRENRABEX
 			byte[] b = Convert.FromBase64String(data);
 			string data1 = System.Text.Encoding.UTF8.GetString(b);
 			
-			string data2 = data1; //Lo que se lee lo guarda en una nueva variable
 			// As in Load, only c[0] is the separator and an empty c throws.
-			string[] c1 = data2.Split(c[0]); //Lo guarda en un Array
+			string[] c1 = data1.Split(c[0]); //Lo guarda en un Array
 			Program.Logs("DTF.Load64: "+Dir+".");
 			return c1;
 		}
@@ -326,8 +324,7 @@ namespace LibRENRABEX
 			}
 			finally
 			{
-				if (client != null)
-					((IDisposable)client).Dispose();
+				client.Dispose();
 			}
 
 		}
