@@ -24,7 +24,7 @@ public class GameManager : MonoBehaviour {
 			}
 		}else{
 			// Creates the best file with 0 so later int.Parse calls have a value to read.
-			LibRENRABEX.DTF.SaveSingle64("data/best.TBM",("0" + string.Empty));
+			LibRENRABEX.DTF.SaveSingle64("data/best.TBM","0");
 		}
 	}
 
@@ -94,7 +94,7 @@ public class GameManager : MonoBehaviour {
 		NumerosNM.text = string.Empty;
 			SO[0].transform.position = new Vector3(SO[0].transform.position.x,Mathf.Lerp(SO[0].transform.position.y,-100,2*Time.deltaTime),SO[0].transform.position.z);
 		}else if(Perdio1==false){
-			NumerosNM.text = ("Tap to play!" +  string.Empty);
+			NumerosNM.text = "Tap to play!";
 		}
 
 	}

@@ -45,7 +45,7 @@ public class Generador : MonoBehaviour {
 		}else if(time == 1){}
 		NM = NM + 1;
 		// Sections are 164 units apart, since 164.6 is truncated to an int.
-		x = (int)(x + (float)164.6f);
+		x = (int)(x + 164.6f);
 	}
 
 	void Awake () {

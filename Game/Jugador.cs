@@ -40,7 +40,7 @@ public class Jugador : MonoBehaviour {
 
 		// Tilt follows G: at G = 17 the angle is -90, and at the jump value -9 it is about 48
 		// degrees.
-		transform.eulerAngles= new Vector3(transform.eulerAngles.x,transform.eulerAngles.y,-90 * ((G * 1/17)));
+		transform.eulerAngles= new Vector3(transform.eulerAngles.x,transform.eulerAngles.y,-90 * (G * 1/17));
 		}else if(Perdio==false){
                         // Before play starts the character bobs between y = 1 and y = 2.
                         transform.position = new Vector3((transform.position.x + 0),transform.position.y,transform.position.z);
