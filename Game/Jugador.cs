@@ -8,7 +8,7 @@ public class Jugador : MonoBehaviour {
 	public bool Perdio;
 	public bool PerdioMano;
 	public bool PerdioSuelo;
-	int n;
+	float n;
 	int n2;
 	public Sprite[] Sprites;
 	public AudioClip[] Sonidos;
@@ -56,6 +56,10 @@ public class Jugador : MonoBehaviour {
 		}
 		// Dropping to -45 ends the run even without touching the ground collider.
 		if(transform.position.y <= -45){
+			if(!Perdio){
+				GameObject.Find("GameManager").SendMessage("Perdio");
+				GetComponent<AudioSource>().PlayOneShot(Sonidos[1]);
+			}
 			Perdio = true;
 			transform.position = new Vector3(transform.position.x,-45,transform.position.z);
 		}
@@ -67,7 +71,7 @@ public class Jugador : MonoBehaviour {
 		
 		}
 		if(Perdio==false){
-		n = (int)(n + 150 * Time.deltaTime);
+		n = n + 150 * Time.deltaTime;
 		if(n > 5){
 			n2++;
 			n = 0;

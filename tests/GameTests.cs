@@ -148,6 +148,13 @@ public class GameTests {
 		Frames.Step(0);
 		Assert.Equal(new[] { "1", "5" }, Manager.ScoreC.Select(t => t.text));
 		Assert.Equal("Tap to play!", Manager.NumerosNM.text);
+
+		// With no ground in the way, a fall to -45 loses the same way.
+		Frames.Step(0, KeyCode.Space);
+		Object.Destroy(GameObject.Find("Suelo(Clone)"));
+		string output = Setup.Output(() => Steps(100));
+		Assert.True(Manager.Perdio1);
+		Assert.Contains("PlayOneShot: Golpe", output);
 	}
 
 	[Fact]
